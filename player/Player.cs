@@ -93,7 +93,7 @@ public static class Player
         foreach (MonoBehaviour script in targets.ToList())
         {
             var called = script.GetType().GetMethod(method, args.Select(a => a.GetType()).ToArray());
-            if (called == null || called.IsStatic)
+            if (called == null)
                 continue;
             called.Invoke(script, args);
             found = true;
