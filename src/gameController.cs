@@ -130,7 +130,7 @@ public class gameController : MonoBehaviour
             parking3.SetActive(true);
             parking4.SetActive(false);
 
-            parkingWall3.SetActive(true);
+            parkingWall2.SetActive(true);
 
         }
 
@@ -142,7 +142,7 @@ public class gameController : MonoBehaviour
             parking3.SetActive(true);
             parking4.SetActive(true);
 
-            parkingWall2.SetActive(true);
+            parkingWall3.SetActive(true);
 
         }
 
@@ -292,6 +292,8 @@ public class gameController : MonoBehaviour
 
         PlayerPrefs.SetString("showAds", "true");
 
+        // Marks the run over, so a timer fail also stops the back button from pausing.
+        mCar.isGameOver = true;
 
         levelFailedDg.SetActive(true);
         controlss.SetActive(false);

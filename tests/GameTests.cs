@@ -177,10 +177,10 @@ public class GameTests
         Assert.True(Shown("parking2") && Shown("parkingWall1"));
         Assert.False(Shown("parking3"));
         Run("set gameController.nextParking 3", "wait 0.1");
-        Assert.True(Shown("parking3") && Shown("parkingWall3"));
-        Assert.False(Shown("parking4"));
+        Assert.True(Shown("parking3") && Shown("parkingWall2"));
+        Assert.False(Shown("parking4") || Shown("parkingWall3"));
         Run("set gameController.nextParking 4", "wait 0.1");
-        Assert.True(Shown("parking4") && Shown("parkingWall2"));
+        Assert.True(Shown("parking4") && Shown("parkingWall3"));
         Assert.False(Shown("parkingWall4"));
         Run("set gameController.nextParking 5", "wait 0.1");
         Assert.True(Shown("parkingWall4"));
