@@ -204,7 +204,7 @@ public class gameController : MonoBehaviour
 
             print("level complete here... ");
 
-            savedTime.text = (timer + "" as string);
+            savedTime.text = (timer + "");
 
             levelComDg.SetActive(true);
             controlss.SetActive(false);
